@@ -80,6 +80,42 @@ public partial class TKeyPropertiesForm : Borland.Vcl.Forms.TForm {
   }
 
   /// <summary>
+  /// Fills the controls from the key; m_Load keeps the type's click from setting a glyph.
+  /// </summary>
+  internal void LoadProperties() {
+    m_Load = true;
+    KeyTypeRadioGroup.ItemIndex = (int) m_Key.KeyType;
+    NormalCaptionEdit.Text = m_Key[Keyboard.TKeyLevel.klNormal];
+    ShiftCaptionEdit.Text = m_Key[Keyboard.TKeyLevel.klShift];
+    AltGrCaptionEdit.Text = m_Key[Keyboard.TKeyLevel.klAltGr];
+    NormalValueEdit.Text = m_Key.get_KeyValue(Keyboard.TKeyLevel.klNormal);
+    ShiftValueEdit.Text = m_Key.get_KeyValue(Keyboard.TKeyLevel.klShift);
+    AltGrValueEdit.Text = m_Key.get_KeyValue(Keyboard.TKeyLevel.klAltGr);
+    KeyWidthComboBox.ItemIndex = (int) m_Key.Width - 1;
+    KeyHeightComboBox.ItemIndex = (int) m_Key.Height - 1;
+    NormalCaptionEdit.Font.Name = m_Key.Font.Name;
+    ShiftCaptionEdit.Font.Name = m_Key.Font.Name;
+    AltGrCaptionEdit.Font.Name = m_Key.Font.Name;
+    m_Load = false;
+  }
+
+  /// <summary>
+  /// Writes the controls back to the key. The values go before the type, so a type other than
+  /// Normal erases them.
+  /// </summary>
+  internal void SaveProperties() {
+    m_Key[Keyboard.TKeyLevel.klNormal] = NormalCaptionEdit.Text;
+    m_Key[Keyboard.TKeyLevel.klShift] = ShiftCaptionEdit.Text;
+    m_Key[Keyboard.TKeyLevel.klAltGr] = AltGrCaptionEdit.Text;
+    m_Key.set_KeyValue(Keyboard.TKeyLevel.klNormal, NormalValueEdit.Text);
+    m_Key.set_KeyValue(Keyboard.TKeyLevel.klShift, ShiftValueEdit.Text);
+    m_Key.set_KeyValue(Keyboard.TKeyLevel.klAltGr, AltGrValueEdit.Text);
+    m_Key.KeyType = (Keyboard.TKeyType) KeyTypeRadioGroup.ItemIndex;
+    m_Key.Width = (Keyboard.TKeyWidth) (KeyWidthComboBox.ItemIndex + 1);
+    m_Key.Height = (Keyboard.TKeyHeight) (KeyHeightComboBox.ItemIndex + 1);
+  }
+
+  /// <summary>
   /// Values, and the shift and AltGr captions, are editable only for item 0; disabled edits take
   /// the button face colour so they read as inactive.
   /// </summary>

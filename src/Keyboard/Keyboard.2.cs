@@ -52,6 +52,8 @@ namespace Keyboard
     public enum TKeyHeight : byte
     {
         MinValue = 1,
+        kw2 = 2,
+        khH4 = 4,
         MaxValue = 80
     }
 
@@ -60,6 +62,8 @@ namespace Keyboard
     public enum TKeyWidth : byte
     {
         MinValue = 1,
+        kwOne = 1,
+        kwW4 = 4,
         MaxValue = 80
     }
     public enum TKeyLevel : byte
@@ -71,6 +75,65 @@ namespace Keyboard
 
     public partial class TKeyCollection : System.MarshalByRefObject, System.IDisposable
     {
+        internal TList FItems;
+        protected internal bool Disposed_;
+
+        /// <summary>
+        /// Reads the keys that WriteKeys wrote. The type goes to the constructor, since setting it
+        /// after the values would erase them.
+        /// </summary>
+        internal void LoadKeys(TReader Reader)
+        {
+            Reader.ReadListBegin();
+            while (!Reader.EndOfList())
+            {
+                TKey Key = new TKey((TKeyType) Reader.ReadInteger());
+                for (int Level = 0; Level <= 2; Level++)
+                    Key[(TKeyLevel) Level] = Reader.ReadString();
+                for (int Level = 0; Level <= 2; Level++)
+                    Key.set_KeyValue((TKeyLevel) Level, Reader.ReadString());
+                Key.Left = Reader.ReadInteger();
+                Key.Top = Reader.ReadInteger();
+                Key.Width = (TKeyWidth) Reader.ReadInteger();
+                Key.Height = (TKeyHeight) Reader.ReadInteger();
+                Key.Visible = Reader.ReadBoolean();
+                Key.Enabled = Reader.ReadBoolean();
+                Key.Font.Name = Reader.ReadString();
+                Key.Font.Size = Reader.ReadInteger();
+                Key.Font.Color = (TColor) Reader.ReadInteger();
+                AddKey(Key);
+            }
+            Reader.ReadListEnd();
+        }
+
+        /// <summary>
+        /// Writes each key as: type, the three captions, the three values, Left, Top, Width,
+        /// Height, Visible, Enabled and its font.
+        /// </summary>
+        internal void WriteKeys(TWriter Writer)
+        {
+            Writer.WriteListBegin();
+            for (int I = 0; I <= Count - 1; I++)
+            {
+                TKey Key = this[I];
+                Writer.WriteInteger((int) Key.KeyType);
+                for (int Level = 0; Level <= 2; Level++)
+                    Writer.WriteString(Key[(TKeyLevel) Level]);
+                for (int Level = 0; Level <= 2; Level++)
+                    Writer.WriteString(Key.get_KeyValue((TKeyLevel) Level));
+                Writer.WriteInteger(Key.Left);
+                Writer.WriteInteger(Key.Top);
+                Writer.WriteInteger((int) Key.Width);
+                Writer.WriteInteger((int) Key.Height);
+                Writer.WriteBoolean(Key.Visible);
+                Writer.WriteBoolean(Key.Enabled);
+                Writer.WriteString(Key.Font.Name);
+                Writer.WriteInteger(Key.Font.Size);
+                Writer.WriteInteger((int) Key.Font.Color);
+            }
+            Writer.WriteListEnd();
+        }
+
         internal TKey GetItem(int n)
         {
             return FItems[n] as TKey;

@@ -21,6 +21,8 @@ namespace Keyboard {
         [System.Runtime.InteropServices.ComVisible(false)]
         [System.CLSCompliant(false)]
         public partial class MetaTKey : Borland.Delphi.System.__na21253d601aa31a4612b438b {
+            public static MetaTKey j;
+
             /// <summary>
             /// Records the instance type this metaclass describes. It is used when TKey is created
             /// through the metaclass.
@@ -45,6 +47,8 @@ namespace Keyboard {
         [System.CLSCompliant(false)]
         [System.Runtime.InteropServices.ComVisible(false)]
         public partial class MetaTKeyControl : Borland.Vcl.Buttons.TSpeedButton.__nb6f97c0e7e9e7df0cf518e23 {
+            public static MetaTKeyControl k;
+
             public MetaTKeyControl() {
                 base.FInstanceTypeHandle = typeof(TKeyControl).TypeHandle;
                 base.FClassParent = Borland.Vcl.Buttons.TSpeedButton.__nb6f97c0e7e9e7df0cf518e23.__nb235c1e93c71e7796b98d39c;
@@ -62,9 +66,13 @@ namespace Keyboard {
     }
 
     public partial class TKeyboard : Borland.Vcl.ExtCtrls.TCustomPanel {
+        public static MetaTKeyboard Class => MetaTKeyboard.m;
+
         [System.CLSCompliant(false)]
         [System.Runtime.InteropServices.ComVisible(false)]
         public partial class MetaTKeyboard : Borland.Vcl.ExtCtrls.TCustomPanel.__nde9186c65e245920356fb073 {
+            public static MetaTKeyboard m;
+
             public MetaTKeyboard() {
                 FInstanceTypeHandle = typeof(TKeyboard).TypeHandle;
                 FClassParent = Borland.Vcl.ExtCtrls.TCustomPanel.__nde9186c65e245920356fb073.__nb235c1e93c71e7796b98d39c;

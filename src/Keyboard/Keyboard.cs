@@ -14,7 +14,7 @@ namespace Keyboard
 	/// One key: captions and values per level (normal, shift, AltGr), type, position, size and
 	/// font. A button is attached through AssignControl.
 	/// </summary>
-	public class TKey : IDisposable
+	public partial class TKey : IDisposable
 	{
 		internal string[] FKeyCaption = new string[3];
 		internal string[] FKeyValue = new string[3];
@@ -243,7 +243,7 @@ namespace Keyboard
 	/// <summary>
 	/// The button for one key. Key points back so a click can find its key.
 	/// </summary>
-	public class TKeyControl : TSpeedButton
+	public partial class TKeyControl : TSpeedButton
 	{
 		public TKey Key;
 
@@ -254,6 +254,8 @@ namespace Keyboard
 
 	public partial class TKeyboard : TCustomPanel
 	{
+		internal TKeyCollection FKeys;
+		protected internal bool Disposed_;
 		internal bool m_bShiftState;
 		internal bool m_bCapsState;
 		internal bool m_bAltGrState;
@@ -394,6 +396,51 @@ namespace Keyboard
 				SetShiftState();
 			}
 			if (FOnCapsStateChange != null) FOnCapsStateChange(this, m_bCapsState);
+		}
+
+		/// <summary>
+		/// Latches Shift until a character key or ClearShiftState releases it.
+		/// </summary>
+		protected internal void SetShiftState()
+		{
+			m_bShiftState = true;
+			if (FOnShiftStateChange != null) FOnShiftStateChange(this, m_bShiftState);
+			ShowKeyState();
+		}
+
+		/// <summary>
+		/// Caps Lock holds the shift level, so clearing Shift clears Caps as well.
+		/// </summary>
+		protected internal void ClearShiftState()
+		{
+			m_bShiftState = false;
+			m_bCapsState = false;
+			if (FOnShiftStateChange != null) FOnShiftStateChange(this, m_bShiftState);
+			ShowKeyState();
+		}
+
+		protected internal void ToggleAltGrState()
+		{
+			m_bAltGrState = !m_bAltGrState;
+			if (FOnAltGrStateChange != null) FOnAltGrStateChange(this, m_bAltGrState);
+			ShowKeyState();
+		}
+
+		/// <summary>
+		/// Normal keys show their caption at the current level; latched Shift, Caps Lock and AltGr
+		/// keys are drawn in HighlightColor.
+		/// </summary>
+		internal void ShowKeyState()
+		{
+			for (int I = 0; I <= FKeys.Count - 1; I++)
+			{
+				TKey Key = FKeys[I];
+				if (Key.KeyType == TKeyType.ktNormal) Key.Control.Caption = Key[KeyLevel];
+				bool Latched = (Key.KeyType == TKeyType.ktShift && m_bShiftState && !m_bCapsState)
+					|| (Key.KeyType == TKeyType.ktCapsLock && m_bCapsState)
+					|| (Key.KeyType == TKeyType.ktAltGr && m_bAltGrState);
+				Key.Control.Font.Color = Latched ? FHighlightColor : Key.Font.Color;
+			}
 		}
 
 		protected internal void DoLinkedControlAction(TKey Key)

@@ -14,9 +14,13 @@ using Keyboard;
 
 namespace KeyboardLayoutEditor {
     public partial class TKeyboardLayoutEditor : Borland.Vcl.ExtCtrls.TCustomPanel {
+        public static MetaTKeyboardLayoutEditor Class => MetaTKeyboardLayoutEditor.p;
+
         [System.CLSCompliant(false)]
         [System.Runtime.InteropServices.ComVisible(false)]
         public partial class MetaTKeyboardLayoutEditor : Borland.Vcl.ExtCtrls.TCustomPanel.__nde9186c65e245920356fb073 {
+            public static MetaTKeyboardLayoutEditor p;
+
             public MetaTKeyboardLayoutEditor() {
                 FInstanceTypeHandle = typeof(TKeyboardLayoutEditor).TypeHandle;
                 FClassParent = Borland.Vcl.ExtCtrls.TCustomPanel.__nde9186c65e245920356fb073.__nb235c1e93c71e7796b98d39c;

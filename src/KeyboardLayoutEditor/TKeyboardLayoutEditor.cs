@@ -33,6 +33,8 @@ public partial class TKeyboardLayoutEditor : Borland.Vcl.ExtCtrls.TCustomPanel {
   internal TKeyClickedEvent FOnKeyClicked;
   internal TKeyClickedEvent FOnKeyRightClicked;
   internal bool FLimitDesignArea;
+  internal Keyboard.TKeyCollection FKeys;
+  protected internal bool Disposed_;
 
   /// <summary>
   /// Every key control routes its mouse events back to this panel, which handles dragging and click
@@ -227,7 +229,7 @@ public partial class TKeyboardLayoutEditor : Borland.Vcl.ExtCtrls.TCustomPanel {
   /// <summary>
   /// Clears any caption restored from the form file so no text is painted over the grid.
   /// </summary>
-  protected internal override void Loaded() {
+  protected override void Loaded() {
     base.Loaded();
     Caption = "";
   }

@@ -20,6 +20,20 @@ using KeyPropertiesF;
 
 namespace LayoutF {
     public partial class TLayoutForm : Borland.Vcl.Forms.TForm {
+        public TPanel LayoutPanel;
+        public TPopupMenu PopupMenu;
+        public TOpenDialog OpenDialog;
+        public TSaveDialog SaveDialog;
+        public TFontDialog FontDialog;
+        internal TKeyCollection m_Keys;
+        internal TFont m_DefaultFont;
+        internal int m_HGrid;
+        internal int m_VGrid;
+        internal bool m_MouseDown;
+        internal bool m_Drag;
+        internal int m_X0;
+        internal int m_Y0;
+
         public void NewKeyActionExecute(object Sender) => NewKey();
 
         public void DeleteKeyActionExecute(object Sender) {
@@ -290,6 +304,8 @@ namespace LayoutF {
         [System.CLSCompliant(false)]
         [System.Runtime.InteropServices.ComVisible(false)]
         public partial class MetaTLayoutForm : Borland.Vcl.Forms.TForm.__n5b1e0a34e8ae09a62a0eb5a3 {
+            public static MetaTLayoutForm q;
+
             public MetaTLayoutForm() {
                 base.FInstanceTypeHandle = typeof(LayoutF.TLayoutForm).TypeHandle;
                 base.FClassParent = Borland.Vcl.Forms.TForm.__n5b1e0a34e8ae09a62a0eb5a3.__nb235c1e93c71e7796b98d39c;
@@ -302,7 +318,7 @@ namespace LayoutF {
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(LayoutF.TLayoutForm).TypeHandle);
             }
 
-            public override Object __n44d8890f883820620ec58307(System.ComponentModel.Component AOwner, TKeyCollection Keys) => new TLayoutForm(AOwner, Keys);
+            public virtual Object __n44d8890f883820620ec58307(System.ComponentModel.Component AOwner, TKeyCollection Keys) => new TLayoutForm(AOwner, Keys);
 
             public override Object __n031d950c2947446590b0e203(System.ComponentModel.Component AOwner, [System.Runtime.InteropServices.DefaultParameterValue((0))] Int32 Dummy, [System.Runtime.InteropServices.DefaultParameterValue(((__n5282dcb73b7e25acd120ba7d)(0)))] [System.Runtime.InteropServices.In] __n5282dcb73b7e25acd120ba7d i) => new TLayoutForm(AOwner, (Int32)Dummy, i);
         }

@@ -5,9 +5,13 @@ using Borland.Vcl.Design.DesignIntf;
 
 namespace LayoutProperty {
     public partial class TLayoutProperty : Borland.Vcl.Design.DesignEditors.TPropertyEditor {
+        public static MetaTLayoutProperty Class => MetaTLayoutProperty.r;
+
         [System.Runtime.InteropServices.ComVisible(false)]
         [System.CLSCompliant(false)]
         public partial class MetaTLayoutProperty : Borland.Vcl.Design.DesignEditors.TPropertyEditor.__n669fd21aba9707c2e809415d {
+            public static MetaTLayoutProperty r;
+
             public MetaTLayoutProperty() {
                 FInstanceTypeHandle = typeof(TLayoutProperty).TypeHandle;
                 FClassParent = Borland.Vcl.Design.DesignEditors.TPropertyEditor.__n669fd21aba9707c2e809415d.__nb235c1e93c71e7796b98d39c;

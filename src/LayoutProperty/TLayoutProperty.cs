@@ -5,7 +5,7 @@ namespace LayoutProperty {
 /// <summary>
 /// Design-time editor that opens the layout form on a key collection.
 /// </summary>
-public class TLayoutProperty : Borland.Vcl.Design.DesignEditors.TPropertyEditor {
+public partial class TLayoutProperty : Borland.Vcl.Design.DesignEditors.TPropertyEditor {
 
   /// <summary>
   /// paDialog shows the ellipsis button that leads to Edit.
