@@ -25,12 +25,12 @@ namespace Borland.Vcl.Math { public class Unit { } }
 namespace Borland.Vcl.Graphics {
   public class Unit { }
 
-  /// <summary>Colours as OLE colours: RGB, or 0x80000000 plus a system colour index.</summary>
+  /// <summary>Colours as OLE colours: RGB (as BGR), or 0x80000000 plus a system colour index.</summary>
   public enum TColor : uint {
     clBlack = 0, clRed = 0x0000FF, clSilver = 0xC0C0C0, clWindow = 0x80000005, clBtnFace = 0x8000000F
   }
 
-  public enum TPenStyle { psSolid, psDash, psDot, psDashDot, psDashDotDot, psClear }
+  public enum TPenStyle { psSolid }
 
   public class TFont {
     string FName = "MS Sans Serif";
@@ -65,7 +65,7 @@ namespace Borland.Vcl.Controls {
   public delegate void TMouseMoveEvent(object Sender, TShiftState Shift, int X, int Y);
 
   public enum TMouseButton { mbLeft, mbRight, mbMiddle }
-  public enum TBevelCut { bvNone, bvLowered, bvRaised, bvSpace }
+  public enum TBevelCut { bvNone, bvRaised = 2 }
   public enum TBevelWidth { MinValue = 1, MaxValue = int.MaxValue }
   public enum TBorderWidth { MinValue = 0, MaxValue = int.MaxValue }
   /// <summary>In the order of Windows Forms' DockStyle.</summary>
@@ -94,6 +94,7 @@ namespace Borland.Vcl.Controls {
     readonly TFont FFont = new TFont();
     TWinControl FParent;
     TPopupMenu FPopupMenu;
+    TColor? FColor;
 
     public TNotifyEvent OnClick { get; set; }
     public TMouseEvent OnMouseDown { get; set; }
@@ -114,7 +115,8 @@ namespace Borland.Vcl.Controls {
       FControl.Resize += (s, e) => { if (FControl.IsHandleCreated) Resize(); };
     }
 
-    internal static Color ToColor(TColor Value) => ColorTranslator.FromOle((int) Value);
+    internal static Color ToColor(TColor Value) => Value == TColor.clWindow ? System.Drawing.SystemColors.Window
+      : Value == TColor.clBtnFace ? System.Drawing.SystemColors.Control : ColorTranslator.FromOle((int) Value);
     static TMouseButton ToButton(MouseButtons B) =>
       B == MouseButtons.Left ? TMouseButton.mbLeft : B == MouseButtons.Right ? TMouseButton.mbRight : TMouseButton.mbMiddle;
     static TShiftState Shift =>
@@ -134,7 +136,10 @@ namespace Borland.Vcl.Controls {
     public bool Visible { get => FControl.Visible; set => FControl.Visible = value; }
     public string Caption { get => FControl.Text; set => FControl.Text = value; }
     public TFont Font => FFont;
-    public TColor Color { get => (TColor) ColorTranslator.ToOle(FControl.BackColor); set => FControl.BackColor = ToColor(value); }
+    public TColor Color {
+      get => FColor ?? (TColor) ColorTranslator.ToOle(FControl.BackColor);
+      set { FColor = value; FControl.BackColor = ToColor(value); }
+    }
     public TAlign Align { get => (TAlign) FControl.Dock; set => FControl.Dock = (DockStyle) value; }
     public bool stored_Color() => true;
     public bool stored_Enabled() => true;

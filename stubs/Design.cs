@@ -9,7 +9,7 @@ using Borland.Delphi.System;
 namespace Borland.Vcl.Design.DesignIntf {
   public interface IDesigner { }
 
-  [Flags] public enum TPropertyAttributes { paValueList = 1, paSubProperties = 2, paDialog = 4, paReadOnly = 8 }
+  [Flags] public enum TPropertyAttributes { paDialog = 4 }
 
   public class Unit {
     /// <summary>What RegisterPropertyEditor was given, for the host to find an editor.</summary>
@@ -36,7 +36,7 @@ namespace Borland.Vcl.Design.DesignEditors {
       FPropInfo = APropInfo;
     }
 
-    public virtual TPropertyAttributes GetAttributes() => TPropertyAttributes.paReadOnly;
+    public virtual TPropertyAttributes GetAttributes() => 0;
     public virtual string GetValue() => Convert.ToString(GetObjValue());
     public virtual void Edit() { }
     public object GetObjValue() => FPropInfo.GetValue(FInstance);

@@ -16,8 +16,8 @@ using Borland.Vcl.Menus;
 namespace Borland.Vcl.Forms {
   public class Unit { }
 
-  public enum TBorderStyle { bsNone, bsSingle, bsSizeable, bsDialog, bsToolWindow, bsSizeToolWin }
-  public enum TCloseAction { caNone, caHide, caFree, caMinimize }
+  public enum TBorderStyle { bsNone, bsSingle }
+  public enum TCloseAction { caHide = 1 }
   public enum __n5282dcb73b7e25acd120ba7d { }
   public delegate void TCloseEvent(object Sender, ref TCloseAction Action);
 
@@ -173,8 +173,8 @@ namespace Borland.Vcl.Menus {
 }
 
 namespace Borland.Vcl.Dialogs {
-  public enum TMsgDlgType { mtWarning, mtError, mtInformation, mtConfirmation, mtCustom }
-  public enum TMsgDlgBtn { mbYes, mbNo, mbOK, mbCancel }
+  public enum TMsgDlgType { mtConfirmation = 3 }
+  public enum TMsgDlgBtn { mbYes, mbNo }
   [Flags] public enum TMsgDlgButtons { }
 
   public class Unit {
@@ -182,9 +182,9 @@ namespace Borland.Vcl.Dialogs {
 
     /// <summary>Returns the button's result: 1 OK, 6 Yes, 7 No.</summary>
     public static int MessageDlg(string Msg, TMsgDlgType DlgType, TMsgDlgButtons Buttons, int HelpCtx) {
-      var Icons = new[] { MessageBoxIcon.Warning, MessageBoxIcon.Error, MessageBoxIcon.Information, MessageBoxIcon.Question, MessageBoxIcon.None };
       bool YesNo = ((int) Buttons & (1 << (int) TMsgDlgBtn.mbYes)) != 0;
-      return (int) MessageBox.Show(Msg, Application.ProductName, YesNo ? MessageBoxButtons.YesNo : MessageBoxButtons.OK, Icons[(int) DlgType]);
+      return (int) MessageBox.Show(Msg, Application.ProductName, YesNo ? MessageBoxButtons.YesNo : MessageBoxButtons.OK,
+        DlgType == TMsgDlgType.mtConfirmation ? MessageBoxIcon.Question : MessageBoxIcon.None);
     }
   }
 

@@ -14,7 +14,7 @@ namespace Borland.Vcl.StdCtrls {
   public class Unit { }
 
   public enum TEditCharCase { ecNormal, ecUpperCase, ecLowerCase }
-  public enum TComboBoxStyle { csDropDown, csSimple, csDropDownList }
+  public enum TComboBoxStyle { csDropDown, csDropDownList = 2 }
 
   public class TButton : TWinControl {
     public int ModalResult { get; set; }
@@ -60,7 +60,7 @@ namespace Borland.Vcl.StdCtrls {
 namespace Borland.Vcl.ExtCtrls {
   public class Unit { }
 
-  public enum TShapeType { stRectangle, stSquare, stRoundRect, stRoundSquare, stEllipse, stCircle }
+  public enum TShapeType { stRectangle }
 
   public class TCustomPanel : TWinControl {
     TBevelCut FBevelOuter = TBevelCut.bvRaised, FBevelInner;
@@ -104,18 +104,15 @@ namespace Borland.Vcl.ExtCtrls {
     public List<string> Items { get; } = new List<string>();
     readonly List<RadioButton> FButtons = new List<RadioButton>();
     int FItemIndex = -1;
-    public int Columns { get; set; } = 1;
 
     public TRadioGroup(Component AOwner) : base(AOwner, new GroupBox()) { }
 
     protected internal override void Loaded() {
       base.Loaded();
-      int Rows = (Items.Count + Columns - 1) / Columns, ColumnWidth = (ClientWidth - 16) / Columns;
       for (int I = 0; I < Items.Count; I++) {
         int Index = I;
         var Button = new RadioButton {
-          Text = Items[I], Left = 8 + I / Rows * ColumnWidth, Top = 18 + I % Rows * ((ClientHeight - 24) / Rows),
-          Width = ColumnWidth, Height = 18, Checked = I == FItemIndex
+          Text = Items[I], Left = 8, Top = 18 + I * ((ClientHeight - 24) / Items.Count), Width = ClientWidth - 16, Height = 18, Checked = I == FItemIndex
         };
         Button.CheckedChanged += (s, e) => { if (Button.Checked) ItemIndex = Index; };
         FButtons.Add(Button);

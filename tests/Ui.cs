@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
@@ -50,8 +51,9 @@ static class Ui {
     Timer.Start();
   }
 
-  public static Control Find(Control Root, string Text) =>
-    Root.Text == Text ? Root : Root.Controls.Cast<Control>().Select(C => Find(C, Text)).FirstOrDefault(C => C != null);
+  public static IEnumerable<Control> All(Control Root) => new[] { Root }.Concat(Root.Controls.Cast<Control>().SelectMany(All));
+
+  public static Control Find(Control Root, string Text) => All(Root).First(C => C.Text == Text);
 
   static void Send(Control C, int Msg, int WParam) =>
     WndProc.Invoke(C, new object[] { Message.Create(C.Handle, Msg, (IntPtr) WParam, (IntPtr) ((4 << 16) | 4)) });
