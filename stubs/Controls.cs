@@ -118,7 +118,7 @@ namespace Borland.Vcl.Controls {
     internal static Color ToColor(TColor Value) => Value == TColor.clWindow ? System.Drawing.SystemColors.Window
       : Value == TColor.clBtnFace ? System.Drawing.SystemColors.Control : ColorTranslator.FromOle((int) Value);
     static TMouseButton ToButton(MouseButtons B) =>
-      B == MouseButtons.Left ? TMouseButton.mbLeft : B == MouseButtons.Right ? TMouseButton.mbRight : TMouseButton.mbMiddle;
+      B.HasFlag(MouseButtons.Left) ? TMouseButton.mbLeft : B.HasFlag(MouseButtons.Right) ? TMouseButton.mbRight : TMouseButton.mbMiddle;
     static TShiftState Shift =>
       (Control.ModifierKeys.HasFlag(Keys.Shift) ? TShiftState.ssShift : 0) | (Control.ModifierKeys.HasFlag(Keys.Alt) ? TShiftState.ssAlt : 0) |
       (Control.ModifierKeys.HasFlag(Keys.Control) ? TShiftState.ssCtrl : 0);
