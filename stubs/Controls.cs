@@ -72,7 +72,7 @@ namespace Borland.Vcl.Controls {
   public enum TAlign { alNone, alTop, alBottom, alLeft, alRight, alClient }
 
   public static class TModalResult {
-    public const int mrNone = 0, mrOk = 1, mrCancel = 2;
+    public const int mrOk = 1, mrCancel = 2;
   }
 
   public class TSizeConstraints { }
