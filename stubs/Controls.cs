@@ -68,8 +68,8 @@ namespace Borland.Vcl.Controls {
   public enum TBevelCut { bvNone, bvRaised = 2 }
   public enum TBevelWidth { MinValue = 1, MaxValue = int.MaxValue }
   public enum TBorderWidth { MinValue = 0, MaxValue = int.MaxValue }
-  /// <summary>In the order of Windows Forms' DockStyle.</summary>
-  public enum TAlign { alNone, alTop, alBottom, alLeft, alRight, alClient }
+  /// <summary>Valued as Windows Forms' DockStyle.</summary>
+  public enum TAlign { alTop = 1, alClient = 5 }
 
   public static class TModalResult {
     public const int mrOk = 1, mrCancel = 2;

@@ -51,7 +51,6 @@ namespace Borland.Vcl.StdCtrls {
     public IList Items => ((ComboBox) FControl).Items;
     public int ItemIndex { get => ((ComboBox) FControl).SelectedIndex; set => ((ComboBox) FControl).SelectedIndex = value; }
     public TComboBoxStyle Style {
-      get => ((ComboBox) FControl).DropDownStyle == ComboBoxStyle.DropDownList ? TComboBoxStyle.csDropDownList : TComboBoxStyle.csDropDown;
       set => ((ComboBox) FControl).DropDownStyle = value == TComboBoxStyle.csDropDownList ? ComboBoxStyle.DropDownList : ComboBoxStyle.DropDown;
     }
   }
