@@ -22,9 +22,11 @@ public class KeyboardTests {
     var A = Ui.Key(TKeyType.ktNormal, "a", "a", 3, 5);
     A[TKeyLevel.klAltGr] = "ae";
     A.set_KeyValue(TKeyLevel.klAltGr, "æ");
-    A.Font.Name = "Courier";
-    A.Font.Size = 14;
-    A.Font.Color = TColor.clRed;
+    var Font = new TFont { Name = "Courier", Size = 14, Color = TColor.clRed };
+    A.Font = Font;
+    // The key keeps a copy: the caller's font stays the caller's own.
+    Font.Name = "Arial";
+    Assert.Equal("Courier", A.Font.Name);
     A.Enabled = false;
     var B = Ui.Key(TKeyType.ktEnter, "Enter", "", 40, 9);
     B.Width = (TKeyWidth) 16;
@@ -124,6 +126,12 @@ public class KeyboardTests {
     });
     Form.ShowModal();
     Assert.Equal(new[] { 552, 64, 48, 64 }, new[] { Far.Control.Left, Far.Control.Top, Far.Control.Width, Far.Control.Height });
+    // A layout loaded into the panel is fitted to it at once.
+    string FileName = Path.GetTempFileName();
+    Keyboard.SaveKeyLayout(FileName);
+    Keyboard.LoadKeyLayout(FileName);
+    var Loaded = Keyboard.Keys[1].Control;
+    Assert.Equal(new[] { 552, 64, 48, 64 }, new[] { Loaded.Left, Loaded.Top, Loaded.Width, Loaded.Height });
   });
 
   [Fact]

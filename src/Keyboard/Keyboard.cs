@@ -101,7 +101,7 @@ namespace Keyboard
 
 		internal void SetFont(TFont Value)
 		{
-			FFont = Value;
+			FFont.Assign(Value);
 			if (FControl != null) FControl.Font.Assign(Value);
 		}
 
@@ -593,6 +593,7 @@ namespace Keyboard
 			FKeys.DeleteAllKeys();
 			FKeys.LoadFromFile(FileName);
 			CreateControls();
+			ResizeKeyboard();
 		}
 
 		public void SaveKeyLayout(string FileName)
