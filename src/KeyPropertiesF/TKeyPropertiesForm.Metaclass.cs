@@ -16,7 +16,7 @@ namespace KeyPropertiesF {
         [System.CLSCompliant(false)]
         [System.Runtime.InteropServices.ComVisible(false)]
         public partial class MetaTKeyPropertiesForm : Borland.Vcl.Forms.TForm.__n5b1e0a34e8ae09a62a0eb5a3 {
-            public static MetaTKeyPropertiesForm o;
+            public static MetaTKeyPropertiesForm Instance;
 
             public MetaTKeyPropertiesForm() {
                 FInstanceTypeHandle = typeof(TKeyPropertiesForm).TypeHandle;
@@ -24,9 +24,9 @@ namespace KeyPropertiesF {
             }
 
             static MetaTKeyPropertiesForm() {
-                // The metaclass is stored in o before the form's static constructor is forced to
-                // run, so code started by it can find the metaclass.
-                o = new MetaTKeyPropertiesForm();
+                // The metaclass is stored in Instance before the form's static constructor is forced
+                // to run, so code started by it can find the metaclass.
+                Instance = new MetaTKeyPropertiesForm();
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TKeyPropertiesForm).TypeHandle);
             }
 

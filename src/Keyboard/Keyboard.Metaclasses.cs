@@ -21,7 +21,7 @@ namespace Keyboard {
         [System.Runtime.InteropServices.ComVisible(false)]
         [System.CLSCompliant(false)]
         public partial class MetaTKey : Borland.Delphi.System.__na21253d601aa31a4612b438b {
-            public static MetaTKey j;
+            public static MetaTKey Instance;
 
             /// <summary>
             /// Records the instance type this metaclass describes. It is used when TKey is created
@@ -31,7 +31,7 @@ namespace Keyboard {
 
             static MetaTKey() {
                 // The instance is stored first, then TKey's static constructor is forced to run.
-                j = new MetaTKey();
+                Instance = new MetaTKey();
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TKey).TypeHandle);
             }
 
@@ -47,7 +47,7 @@ namespace Keyboard {
         [System.CLSCompliant(false)]
         [System.Runtime.InteropServices.ComVisible(false)]
         public partial class MetaTKeyControl : Borland.Vcl.Buttons.TSpeedButton.__nb6f97c0e7e9e7df0cf518e23 {
-            public static MetaTKeyControl k;
+            public static MetaTKeyControl Instance;
 
             public MetaTKeyControl() {
                 base.FInstanceTypeHandle = typeof(TKeyControl).TypeHandle;
@@ -55,9 +55,9 @@ namespace Keyboard {
             }
 
             static MetaTKeyControl() {
-                // The metaclass is stored in k before TKeyControl's static constructor is forced
+                // The metaclass is stored in Instance before TKeyControl's static constructor is forced
                 // to run.
-                k = new MetaTKeyControl();
+                Instance = new MetaTKeyControl();
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TKeyControl).TypeHandle);
             }
 
@@ -66,12 +66,12 @@ namespace Keyboard {
     }
 
     public partial class TKeyboard : Borland.Vcl.ExtCtrls.TCustomPanel {
-        public static MetaTKeyboard Class => MetaTKeyboard.m;
+        public static MetaTKeyboard Class => MetaTKeyboard.Instance;
 
         [System.CLSCompliant(false)]
         [System.Runtime.InteropServices.ComVisible(false)]
         public partial class MetaTKeyboard : Borland.Vcl.ExtCtrls.TCustomPanel.__nde9186c65e245920356fb073 {
-            public static MetaTKeyboard m;
+            public static MetaTKeyboard Instance;
 
             public MetaTKeyboard() {
                 FInstanceTypeHandle = typeof(TKeyboard).TypeHandle;
@@ -79,9 +79,9 @@ namespace Keyboard {
             }
 
             static MetaTKeyboard() {
-                // The same order as the other metaclasses: store m first, then run TKeyboard's
-                // static constructor.
-                m = new MetaTKeyboard();
+                // The same order as the other metaclasses: store Instance first, then run
+                // TKeyboard's static constructor.
+                Instance = new MetaTKeyboard();
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TKeyboard).TypeHandle);
             }
 

@@ -14,12 +14,12 @@ using Keyboard;
 
 namespace KeyboardLayoutEditor {
     public partial class TKeyboardLayoutEditor : Borland.Vcl.ExtCtrls.TCustomPanel {
-        public static MetaTKeyboardLayoutEditor Class => MetaTKeyboardLayoutEditor.p;
+        public static MetaTKeyboardLayoutEditor Class => MetaTKeyboardLayoutEditor.Instance;
 
         [System.CLSCompliant(false)]
         [System.Runtime.InteropServices.ComVisible(false)]
         public partial class MetaTKeyboardLayoutEditor : Borland.Vcl.ExtCtrls.TCustomPanel.__nde9186c65e245920356fb073 {
-            public static MetaTKeyboardLayoutEditor p;
+            public static MetaTKeyboardLayoutEditor Instance;
 
             public MetaTKeyboardLayoutEditor() {
                 FInstanceTypeHandle = typeof(TKeyboardLayoutEditor).TypeHandle;
@@ -27,9 +27,9 @@ namespace KeyboardLayoutEditor {
             }
 
             static MetaTKeyboardLayoutEditor() {
-                // The metaclass is stored in p before TKeyboardLayoutEditor's static constructor
-                // is forced to run.
-                p = new MetaTKeyboardLayoutEditor();
+                // The metaclass is stored in Instance before TKeyboardLayoutEditor's static
+                // constructor is forced to run.
+                Instance = new MetaTKeyboardLayoutEditor();
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TKeyboardLayoutEditor).TypeHandle);
             }
 

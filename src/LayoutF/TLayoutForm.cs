@@ -304,7 +304,7 @@ namespace LayoutF {
         [System.CLSCompliant(false)]
         [System.Runtime.InteropServices.ComVisible(false)]
         public partial class MetaTLayoutForm : Borland.Vcl.Forms.TForm.__n5b1e0a34e8ae09a62a0eb5a3 {
-            public static MetaTLayoutForm q;
+            public static MetaTLayoutForm Instance;
 
             public MetaTLayoutForm() {
                 base.FInstanceTypeHandle = typeof(LayoutF.TLayoutForm).TypeHandle;
@@ -314,7 +314,7 @@ namespace LayoutF {
             static MetaTLayoutForm() {
                 // The metaclass instance is stored before the form's static constructor is forced
                 // to run, so that constructor can already find it.
-                q = new MetaTLayoutForm();
+                Instance = new MetaTLayoutForm();
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(LayoutF.TLayoutForm).TypeHandle);
             }
 

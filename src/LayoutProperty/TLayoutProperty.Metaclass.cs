@@ -5,12 +5,12 @@ using Borland.Vcl.Design.DesignIntf;
 
 namespace LayoutProperty {
     public partial class TLayoutProperty : Borland.Vcl.Design.DesignEditors.TPropertyEditor {
-        public static MetaTLayoutProperty Class => MetaTLayoutProperty.r;
+        public static MetaTLayoutProperty Class => MetaTLayoutProperty.Instance;
 
         [System.Runtime.InteropServices.ComVisible(false)]
         [System.CLSCompliant(false)]
         public partial class MetaTLayoutProperty : Borland.Vcl.Design.DesignEditors.TPropertyEditor.__n669fd21aba9707c2e809415d {
-            public static MetaTLayoutProperty r;
+            public static MetaTLayoutProperty Instance;
 
             public MetaTLayoutProperty() {
                 FInstanceTypeHandle = typeof(TLayoutProperty).TypeHandle;
@@ -18,9 +18,9 @@ namespace LayoutProperty {
             }
 
             static MetaTLayoutProperty() {
-                // The metaclass is stored in r before TLayoutProperty's static constructor is
-                // forced to run.
-                r = new MetaTLayoutProperty();
+                // The metaclass is stored in Instance before TLayoutProperty's static constructor
+                // is forced to run.
+                Instance = new MetaTLayoutProperty();
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TLayoutProperty).TypeHandle);
             }
 
