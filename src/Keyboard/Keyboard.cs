@@ -583,9 +583,7 @@ namespace Keyboard
 			if (!Borland.Vcl.SysUtils.Unit.FileExists(FileName))
 			{
 				string Message = Borland.Delphi.System.Unit.LoadResString(typeof (Unit), "Keyboard:ERR_FILE_NOT_FOUND");
-				object[] tempVar = new object[1];
-				tempVar[0] = FileName;
-				throw new System.Exception(Borland.Vcl.SysUtils.Unit.Format(Message, tempVar));
+				throw new System.Exception(Borland.Vcl.SysUtils.Unit.Format(Message, new object[] {FileName}));
 			}
 			// Old buttons and keys are cleared before loading. A missing file throws before
 			// anything is changed.

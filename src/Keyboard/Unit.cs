@@ -22,20 +22,20 @@ namespace Keyboard {
 /// Sizes are in grid units: one unit is 4 pixels, so a default key of 8 units is 32 by 32 pixels.
 /// </summary>
 public class Unit {
-  public const byte HORZ_BASE_UNIT = (Byte) (4);
-  public const byte VERT_BASE_UNIT = (Byte) (4);
-  public const byte DEFAULT_KEY_WIDTH = (Byte) (8);
-  public const byte DEFAULT_KEY_HEIGHT = (Byte) (8);
+  public const byte HORZ_BASE_UNIT = 4;
+  public const byte VERT_BASE_UNIT = 4;
+  public const byte DEFAULT_KEY_WIDTH = 8;
+  public const byte DEFAULT_KEY_HEIGHT = 8;
   /// <summary>
   /// Character codes in the Wingdings font used as arrow, page and Enter captions.
   /// </summary>
-  public const byte WINGDINGS_PAGEUP = (Byte) (241);
-  public const byte WINGDINGS_PAGEDOWN = (Byte) (242);
-  public const byte WINGDINGS_LEFT = (Byte) (223);
-  public const byte WINGDINGS_RIGHT = (Byte) (224);
-  public const byte WINGDINGS_UP = (Byte) (225);
-  public const byte WINGDINGS_DOWN = (Byte) (226);
-  public const byte WINGDINGS_ENTER = (Byte) (195);
+  public const byte WINGDINGS_PAGEUP = 241;
+  public const byte WINGDINGS_PAGEDOWN = 242;
+  public const byte WINGDINGS_LEFT = 223;
+  public const byte WINGDINGS_RIGHT = 224;
+  public const byte WINGDINGS_UP = 225;
+  public const byte WINGDINGS_DOWN = 226;
+  public const byte WINGDINGS_ENTER = 195;
   public const string WINGDINGS = "Wingdings";
   /// <summary>
   /// Resource keys resolved at run time, not the message text itself.

@@ -55,11 +55,9 @@ public partial class TKeyboardLayoutEditor : Borland.Vcl.ExtCtrls.TCustomPanel {
   /// they remain as orphans.
   /// </summary>
   internal void CreateControls() {
-    int i;
     Keyboard.TKeyControl Item;
     int Index;
-    i = 0;
-    for (Index = i; Index <= FKeys.Count - 1; Index++) {
+    for (Index = 0; Index <= FKeys.Count - 1; Index++) {
       Item = CreateKeyControl();
       FKeys[Index].AssignControl(Item);
     }
@@ -70,11 +68,9 @@ public partial class TKeyboardLayoutEditor : Borland.Vcl.ExtCtrls.TCustomPanel {
   /// twice.
   /// </summary>
   internal void DestroyControls() {
-    int i;
     Keyboard.TKeyControl Item;
     int Index;
-    i = 0;
-    for (Index = i; Index <= FKeys.Count - 1; Index++) {
+    for (Index = 0; Index <= FKeys.Count - 1; Index++) {
       Item = FKeys[Index].Control;
       if (Item != null) {
         Item.Parent = null;
@@ -155,9 +151,9 @@ public partial class TKeyboardLayoutEditor : Borland.Vcl.ExtCtrls.TCustomPanel {
       if (FLimitDesignArea) {
         XMargin = (((Byte) (BtnCap.Key.Width) << 2) >> 1);
         YMargin = (((Byte) (BtnCap.Key.Height) << 2) >> 1);
-        if (P.X < XMargin) BtnCap.Key.Left = 00;
+        if (P.X < XMargin) BtnCap.Key.Left = 0;
         if (P.X >( ClientWidth - XMargin)) BtnCap.Key.Left = (ClientWidth - 2 * XMargin) / (Byte) (4);
-        if (P.Y < YMargin) BtnCap.Key.Top = 00;
+        if (P.Y < YMargin) BtnCap.Key.Top = 0;
         if (P.Y >( ClientHeight - YMargin)) BtnCap.Key.Top = (ClientHeight - 2 * YMargin) / 
            (Byte) (4);
       }
@@ -211,12 +207,10 @@ public partial class TKeyboardLayoutEditor : Borland.Vcl.ExtCtrls.TCustomPanel {
   /// Recolours every TShape child, which here are the grid lines.
   /// </summary>
   internal void SetGridColor([In] Borland.Vcl.Graphics.TColor Value) {
-    int i;
     int Index;
     Borland.Vcl.ExtCtrls.TShape Shape;
     FGridColor = Value;
-    i = 0;
-    for (Index = i; Index <= ControlCount - 1; Index++) {
+    for (Index = 0; Index <= ControlCount - 1; Index++) {
       Shape = get_Controls(Index) as Borland.Vcl.ExtCtrls.TShape;
       if (Shape != null) Shape.Pen.Color = FGridColor;
     }
@@ -317,11 +311,9 @@ public partial class TKeyboardLayoutEditor : Borland.Vcl.ExtCtrls.TCustomPanel {
   /// Sets the default font and resets every key's font to it, discarding per-key fonts.
   /// </summary>
   public void SetKeyFont(Borland.Vcl.Graphics.TFont Font) {
-    int i;
     int Index;
     FDefaultFont.Assign(Font);
-    i = 0;
-    for (Index = i; Index <= FKeys.Count - 1; Index++) {
+    for (Index = 0; Index <= FKeys.Count - 1; Index++) {
       FKeys[Index].Font.Assign(FDefaultFont);
       FKeys[Index].UpdateControl();
     }
@@ -336,19 +328,16 @@ public partial class TKeyboardLayoutEditor : Borland.Vcl.ExtCtrls.TCustomPanel {
   /// 1.
   /// </summary>
   public void MoveKeysLeft(int Delta = 4) {
-    int i;
     Int32 Index;
     if (Delta < 1) throw new System.Exception(Borland.Vcl.SysUtils.Unit.Format(
  Borland.Delphi.System.Unit.__n1ed976cf218efd4876055e6d(typeof(Unit), "KeyboardLayoutEditor:ERR_DELTA_INVALID"),
        new object[] {Delta}));
     if (FLimitDesignArea) {
-      i = 0;
-      for (Index = i; Index <= FKeys.Count - 1; Index++) {
+      for (Index = 0; Index <= FKeys.Count - 1; Index++) {
         if (FKeys[Index].Left < Delta) return;
       }
     }
-    i = 0;
-    for (Index = i; Index <= FKeys.Count - 1; Index++) {
+    for (Index = 0; Index <= FKeys.Count - 1; Index++) {
       FKeys[Index].Left = FKeys[Index].Left - Delta;
     }
   }
@@ -357,38 +346,32 @@ public partial class TKeyboardLayoutEditor : Borland.Vcl.ExtCtrls.TCustomPanel {
   /// The right edge in units is ClientWidth/4, so a 400-pixel panel allows Left + Width up to 100.
   /// </summary>
   public void MoveKeysRight(int Delta = 4) {
-    int i;
     Int32 Index;
     if (Delta < 1) throw new System.Exception(Borland.Vcl.SysUtils.Unit.Format(
  Borland.Delphi.System.Unit.__n1ed976cf218efd4876055e6d(typeof(Unit), "KeyboardLayoutEditor:ERR_DELTA_INVALID"),
        new object[] {Delta}));
     if (FLimitDesignArea) {
-      i = 0;
-      for (Index = i; Index <= FKeys.Count - 1; Index++) {
+      for (Index = 0; Index <= FKeys.Count - 1; Index++) {
         if (FKeys[Index].Left + (Byte) (FKeys[Index].Width) + Delta > ClientWidth / (Byte) (4)) 
            return;
       }
     }
-    i = 0;
-    for (Index = i; Index <= FKeys.Count - 1; Index++) {
+    for (Index = 0; Index <= FKeys.Count - 1; Index++) {
       FKeys[Index].Left = FKeys[Index].Left + Delta;
     }
   }
 
   public void MoveKeysUp(int Delta = 4) {
-    int i;
     Int32 Index;
     if (Delta < 1) throw new System.Exception(Borland.Vcl.SysUtils.Unit.Format(
  Borland.Delphi.System.Unit.__n1ed976cf218efd4876055e6d(typeof(Unit), "KeyboardLayoutEditor:ERR_DELTA_INVALID"),
        new object[] {Delta}));
     if (FLimitDesignArea) {
-      i = 0;
-      for (Index = i; Index <= FKeys.Count - 1; Index++) {
+      for (Index = 0; Index <= FKeys.Count - 1; Index++) {
         if (FKeys[Index].Top < Delta) return;
       }
     }
-    i = 0;
-    for (Index = i; Index <= FKeys.Count - 1; Index++) {
+    for (Index = 0; Index <= FKeys.Count - 1; Index++) {
       FKeys[Index].Top = FKeys[Index].Top - Delta;
     }
   }
@@ -397,20 +380,17 @@ public partial class TKeyboardLayoutEditor : Borland.Vcl.ExtCtrls.TCustomPanel {
   /// The bottom edge in units is ClientHeight/4.
   /// </summary>
   public void MoveKeysDown(int Delta = 4) {
-    int i;
     Int32 Index;
     if (Delta < 1) throw new System.Exception(Borland.Vcl.SysUtils.Unit.Format(
  Borland.Delphi.System.Unit.__n1ed976cf218efd4876055e6d(typeof(Unit), "KeyboardLayoutEditor:ERR_DELTA_INVALID"),
        new object[] {Delta}));
     if (FLimitDesignArea) {
-      i = 0;
-      for (Index = i; Index <= FKeys.Count - 1; Index++) {
+      for (Index = 0; Index <= FKeys.Count - 1; Index++) {
         if (FKeys[Index].Top + (Byte) (FKeys[Index].Height) + Delta > ClientHeight / (Byte) (4)) 
            return;
       }
     }
-    i = 0;
-    for (Index = i; Index <= FKeys.Count - 1; Index++) {
+    for (Index = 0; Index <= FKeys.Count - 1; Index++) {
       FKeys[Index].Top = FKeys[Index].Top + Delta;
     }
   }

@@ -282,7 +282,7 @@ namespace LayoutF {
                 m_Drag = false;
         }
 
-        public TLayoutForm(System.ComponentModel.Component AOwner, TKeyCollection Keys) : base((System.ComponentModel.Component)AOwner) {
+        public TLayoutForm(System.ComponentModel.Component AOwner, TKeyCollection Keys) : base(AOwner) {
             m_Keys = Keys;
             m_DefaultFont = new TFont();
             // FontDialog must already exist here, because its font becomes the starting default
@@ -298,7 +298,7 @@ namespace LayoutF {
 
         static TLayoutForm() => System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(LayoutF.Unit).TypeHandle);
 
-        public TLayoutForm(System.ComponentModel.Component AOwner, [System.Runtime.InteropServices.DefaultParameterValue((0))] Int32 Dummy, [System.Runtime.InteropServices.DefaultParameterValue(((__n5282dcb73b7e25acd120ba7d)(0)))] [System.Runtime.InteropServices.In] __n5282dcb73b7e25acd120ba7d i) : base((System.ComponentModel.Component)AOwner, (Int32)Dummy, i) {
+        public TLayoutForm(System.ComponentModel.Component AOwner, [System.Runtime.InteropServices.DefaultParameterValue((0))] Int32 Dummy, [System.Runtime.InteropServices.DefaultParameterValue(((__n5282dcb73b7e25acd120ba7d)(0)))] [System.Runtime.InteropServices.In] __n5282dcb73b7e25acd120ba7d i) : base(AOwner, Dummy, i) {
         }
 
         [System.CLSCompliant(false)]
@@ -320,7 +320,7 @@ namespace LayoutF {
 
             public virtual Object __n44d8890f883820620ec58307(System.ComponentModel.Component AOwner, TKeyCollection Keys) => new TLayoutForm(AOwner, Keys);
 
-            public override Object __n031d950c2947446590b0e203(System.ComponentModel.Component AOwner, [System.Runtime.InteropServices.DefaultParameterValue((0))] Int32 Dummy, [System.Runtime.InteropServices.DefaultParameterValue(((__n5282dcb73b7e25acd120ba7d)(0)))] [System.Runtime.InteropServices.In] __n5282dcb73b7e25acd120ba7d i) => new TLayoutForm(AOwner, (Int32)Dummy, i);
+            public override Object __n031d950c2947446590b0e203(System.ComponentModel.Component AOwner, [System.Runtime.InteropServices.DefaultParameterValue((0))] Int32 Dummy, [System.Runtime.InteropServices.DefaultParameterValue(((__n5282dcb73b7e25acd120ba7d)(0)))] [System.Runtime.InteropServices.In] __n5282dcb73b7e25acd120ba7d i) => new TLayoutForm(AOwner, Dummy, i);
         }
     }
 }
