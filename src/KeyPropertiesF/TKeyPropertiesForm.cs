@@ -42,8 +42,8 @@ public partial class TKeyPropertiesForm : Borland.Vcl.Forms.TForm {
       // the caption shows the same glyph while editing and on the key.
       if (((i == Keyboard.TKeyType.ktEnter) || ((Convert.ToInt32(i) >= 12) && 
          (Convert.ToInt32(i) < 18)))) {
-        NormalCaptionEdit.Font.Name = "Wingdings";
-        m_Key.Font.Name = "Wingdings";
+        NormalCaptionEdit.Font.Name = Keyboard.Unit.WINGDINGS;
+        m_Key.Font.Name = Keyboard.Unit.WINGDINGS;
       }
       // Each of these item indexes gets a fixed Wingdings glyph as its normal caption, overwriting
       // whatever was typed; nothing here runs while m_Load is set.

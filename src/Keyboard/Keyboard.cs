@@ -33,25 +33,25 @@ namespace Keyboard
 		{
 			FLeft = Value;
 			// Positions and sizes are kept in layout units and shown as 4 pixels each.
-			if (FControl != null) FControl.Left = FLeft*4;
+			if (FControl != null) FControl.Left = FLeft*Unit.HORZ_BASE_UNIT;
 		}
 
 		internal void SetTop(int Value)
 		{
 			FTop = Value;
-			if (FControl != null) FControl.Top = FTop*4;
+			if (FControl != null) FControl.Top = FTop*Unit.VERT_BASE_UNIT;
 		}
 
 		internal void SetWidth(TKeyWidth Value)
 		{
 			FWidth = Value;
-			if (FControl != null) FControl.Width = (int) FWidth*4;
+			if (FControl != null) FControl.Width = (int) FWidth*Unit.HORZ_BASE_UNIT;
 		}
 
 		internal void SetHeight(TKeyHeight Value)
 		{
 			FHeight = Value;
-			if (FControl != null) FControl.Height = (int) FHeight*4;
+			if (FControl != null) FControl.Height = (int) FHeight*Unit.VERT_BASE_UNIT;
 		}
 
 		internal string GetKeyCaption(TKeyLevel Level)
@@ -214,10 +214,10 @@ namespace Keyboard
 			Ctrl.Key = this;
 			// Copies the stored geometry in pixels. The caption always shows the normal-level
 			// text.
-			Ctrl.Top = FTop*4;
-			Ctrl.Left = FLeft*4;
-			Ctrl.Width = (int) FWidth*4;
-			Ctrl.Height = (int) FHeight*4;
+			Ctrl.Top = FTop*Unit.VERT_BASE_UNIT;
+			Ctrl.Left = FLeft*Unit.HORZ_BASE_UNIT;
+			Ctrl.Width = (int) FWidth*Unit.HORZ_BASE_UNIT;
+			Ctrl.Height = (int) FHeight*Unit.VERT_BASE_UNIT;
 			Ctrl.Enabled = FEnabled;
 			Ctrl.Visible = FVisible;
 			Ctrl.Font.Assign(FFont);
@@ -228,10 +228,10 @@ namespace Keyboard
 		{
 			if (FControl != null)
 			{
-				FControl.Top = FTop*4;
-				FControl.Left = FLeft*4;
-				FControl.Width = (int) FWidth*4;
-				FControl.Height = (int) FHeight*4;
+				FControl.Top = FTop*Unit.VERT_BASE_UNIT;
+				FControl.Left = FLeft*Unit.HORZ_BASE_UNIT;
+				FControl.Width = (int) FWidth*Unit.HORZ_BASE_UNIT;
+				FControl.Height = (int) FHeight*Unit.VERT_BASE_UNIT;
 				FControl.Enabled = FEnabled;
 				FControl.Visible = FVisible;
 				FControl.Caption = FKeyCaption[0];
@@ -560,8 +560,8 @@ namespace Keyboard
 			int X = Right - Left;
 			int Y = Bottom - Top;
 			// Client size in layout units, less a margin of 4 units across and 2 down.
-			int W = ClientWidth/4 - 4;
-			int H = ClientHeight/4 - 2;
+			int W = ClientWidth/Unit.HORZ_BASE_UNIT - 4;
+			int H = ClientHeight/Unit.VERT_BASE_UNIT - 2;
 			// Extra horizontal pixels per 8 layout units. Example: keys span X = 100 units and W =
 			// 150, so ExWinPix = round(50 / 12.5 * 4) = 16, and a key 8 units wide grows from 32
 			// to 48 pixels.
@@ -571,10 +571,10 @@ namespace Keyboard
 			{
 				// Positions are taken relative to the top-left key, so the layout is shifted to
 				// the panel origin and scaled by the same extra ratio as widths.
-				FKeys[I].Control.Left = (FKeys[I].Left - Left)*4 + ExWinPix*(FKeys[I].Left - Left)/8;
-				FKeys[I].Control.Width = (int) FKeys[I].Width*4 + (int) Math.Round((int) FKeys[I].Width/8.0*ExWinPix);
-				FKeys[I].Control.Top = (FKeys[I].Top - Top)*4 + ExEdgPix*(FKeys[I].Top - Top)/8;
-				FKeys[I].Control.Height = (int) FKeys[I].Height*4 + (int) Math.Round((int) FKeys[I].Height/8.0*ExEdgPix);
+				FKeys[I].Control.Left = (FKeys[I].Left - Left)*Unit.HORZ_BASE_UNIT + ExWinPix*(FKeys[I].Left - Left)/8;
+				FKeys[I].Control.Width = (int) FKeys[I].Width*Unit.HORZ_BASE_UNIT + (int) Math.Round((int) FKeys[I].Width/8.0*ExWinPix);
+				FKeys[I].Control.Top = (FKeys[I].Top - Top)*Unit.VERT_BASE_UNIT + ExEdgPix*(FKeys[I].Top - Top)/8;
+				FKeys[I].Control.Height = (int) FKeys[I].Height*Unit.VERT_BASE_UNIT + (int) Math.Round((int) FKeys[I].Height/8.0*ExEdgPix);
 			}
 		}
 

@@ -144,18 +144,17 @@ public partial class TKeyboardLayoutEditor : Borland.Vcl.ExtCtrls.TCustomPanel {
       int YMargin;
       Borland.Vcl.Types.TPoint P = ScreenToClient(Borland.Vcl.Controls.Unit.Mouse.CursorPos);
       // Both axes divide by FHGrid; FVGrid is not used here.
-      BtnCap.Key.Left = (P.X / FHGrid * FHGrid - BtnCap.Width / 2) / (Byte) (4);
-      BtnCap.Key.Top = (P.Y / FHGrid * FHGrid - BtnCap.Height / 2) / (Byte) (4);
+      BtnCap.Key.Left = (P.X / FHGrid * FHGrid - BtnCap.Width / 2) / Keyboard.Unit.HORZ_BASE_UNIT;
+      BtnCap.Key.Top = (P.Y / FHGrid * FHGrid - BtnCap.Height / 2) / Keyboard.Unit.VERT_BASE_UNIT;
       // Near an edge the key is pinned inside the client area. The margin is half the key size in
       // pixels; width 8 gives 8*4/2 = 16.
       if (FLimitDesignArea) {
-        XMargin = (((Byte) (BtnCap.Key.Width) << 2) >> 1);
-        YMargin = (((Byte) (BtnCap.Key.Height) << 2) >> 1);
+        XMargin = (int) BtnCap.Key.Width * Keyboard.Unit.HORZ_BASE_UNIT / 2;
+        YMargin = (int) BtnCap.Key.Height * Keyboard.Unit.VERT_BASE_UNIT / 2;
         if (P.X < XMargin) BtnCap.Key.Left = 0;
-        if (P.X >( ClientWidth - XMargin)) BtnCap.Key.Left = (ClientWidth - 2 * XMargin) / (Byte) (4);
+        if (P.X >( ClientWidth - XMargin)) BtnCap.Key.Left = (ClientWidth - 2 * XMargin) / Keyboard.Unit.HORZ_BASE_UNIT;
         if (P.Y < YMargin) BtnCap.Key.Top = 0;
-        if (P.Y >( ClientHeight - YMargin)) BtnCap.Key.Top = (ClientHeight - 2 * YMargin) / 
-           (Byte) (4);
+        if (P.Y >( ClientHeight - YMargin)) BtnCap.Key.Top = (ClientHeight - 2 * YMargin) / Keyboard.Unit.VERT_BASE_UNIT;
       }
     }
   }
@@ -352,7 +351,7 @@ public partial class TKeyboardLayoutEditor : Borland.Vcl.ExtCtrls.TCustomPanel {
        new object[] {Delta}));
     if (FLimitDesignArea) {
       for (Index = 0; Index <= FKeys.Count - 1; Index++) {
-        if (FKeys[Index].Left + (Byte) (FKeys[Index].Width) + Delta > ClientWidth / (Byte) (4)) 
+        if (FKeys[Index].Left + (Byte) (FKeys[Index].Width) + Delta > ClientWidth / Keyboard.Unit.HORZ_BASE_UNIT) 
            return;
       }
     }
@@ -386,7 +385,7 @@ public partial class TKeyboardLayoutEditor : Borland.Vcl.ExtCtrls.TCustomPanel {
        new object[] {Delta}));
     if (FLimitDesignArea) {
       for (Index = 0; Index <= FKeys.Count - 1; Index++) {
-        if (FKeys[Index].Top + (Byte) (FKeys[Index].Height) + Delta > ClientHeight / (Byte) (4)) 
+        if (FKeys[Index].Top + (Byte) (FKeys[Index].Height) + Delta > ClientHeight / Keyboard.Unit.VERT_BASE_UNIT) 
            return;
       }
     }

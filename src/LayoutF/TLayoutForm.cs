@@ -142,8 +142,8 @@ namespace LayoutF {
             Key.Left = 0;
             // A new key starts at the top left corner, 8 by 8 layout units, which is 32 by 32
             // pixels at 4 pixels per unit.
-            Key.Width = (TKeyWidth)8;
-            Key.Height = (TKeyHeight)8;
+            Key.Width = (TKeyWidth) Keyboard.Unit.DEFAULT_KEY_WIDTH;
+            Key.Height = (TKeyHeight) Keyboard.Unit.DEFAULT_KEY_HEIGHT;
             Key.Font.Assign(m_DefaultFont);
             // The key goes into the collection before it gets a control, matching the order used
             // in CreateControls.
@@ -179,7 +179,7 @@ namespace LayoutF {
             try {
                 // The key is redrawn only when the dialog returns mrOk (1). The form is freed even
                 // if showing it raises an exception.
-                if (KeyPropertiesForm.ShowModal() == 1)
+                if (KeyPropertiesForm.ShowModal() == TModalResult.mrOk)
                     Key.UpdateControl();
             } finally {
                 KeyPropertiesForm.Free();
@@ -255,8 +255,8 @@ namespace LayoutF {
                 // The panel position is snapped to the grid, moved back by half the key size to
                 // center it on the cursor, then divided by 4 pixels per layout unit. Example: P.X
                 // 103 with grid 4 and Width 32 gives (100 - 16) / 4 = 21.
-                Btn.Key.Left = (P.X / m_HGrid * m_HGrid - Btn.Width / 2) / 4;
-                Btn.Key.Top = (P.Y / m_VGrid * m_VGrid - Btn.Height / 2) / 4;
+                Btn.Key.Left = (P.X / m_HGrid * m_HGrid - Btn.Width / 2) / Keyboard.Unit.HORZ_BASE_UNIT;
+                Btn.Key.Top = (P.Y / m_VGrid * m_VGrid - Btn.Height / 2) / Keyboard.Unit.VERT_BASE_UNIT;
             }
         }
 
