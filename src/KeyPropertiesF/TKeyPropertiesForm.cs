@@ -37,11 +37,11 @@ public partial class TKeyPropertiesForm : Borland.Vcl.Forms.TForm {
     if (!m_Load) {
       // The radio group's item order is taken to match the TKeyType enum, so reordering either
       // changes which key type is stored.
-      Keyboard.TKeyType i = ((Keyboard.TKeyType) KeyTypeRadioGroup.ItemIndex);
+      Keyboard.TKeyType KeyType = (Keyboard.TKeyType) KeyTypeRadioGroup.ItemIndex;
       // Enter and item indexes 12 to 17 get Wingdings; both the edit and the key font change so
       // the caption shows the same glyph while editing and on the key.
-      if (((i == Keyboard.TKeyType.ktEnter) || ((Convert.ToInt32(i) >= 12) && 
-         (Convert.ToInt32(i) < 18)))) {
+      if (((KeyType == Keyboard.TKeyType.ktEnter) || ((KeyType >= Keyboard.TKeyType.ktPageUp) && 
+         (KeyType < Keyboard.TKeyType.ktFunction)))) {
         NormalCaptionEdit.Font.Name = Keyboard.Unit.WINGDINGS;
         m_Key.Font.Name = Keyboard.Unit.WINGDINGS;
       }
