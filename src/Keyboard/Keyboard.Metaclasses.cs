@@ -55,8 +55,8 @@ namespace Keyboard {
             }
 
             static MetaTKeyControl() {
-                // The metaclass is stored in Instance before TKeyControl's static constructor is forced
-                // to run.
+                // The metaclass is stored in Instance before TKeyControl's static constructor is
+                // forced to run.
                 Instance = new MetaTKeyControl();
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TKeyControl).TypeHandle);
             }
